@@ -356,11 +356,11 @@ namespace Light_Calendar
 		/// </summary>
 		private void Expander_Expanded(object sender, RoutedEventArgs e)
 		{
-			DoubleAnimation oaExpand = new DoubleAnimation(1, new Duration(TimeSpan.FromSeconds(.25)));
+			DoubleAnimation opacityExpand = new DoubleAnimation(1, new Duration(TimeSpan.FromSeconds(.25)));
 			// 138 is the height added when the details grid is shown; Expander_Collapsed subtracts
 			// the same amount so the border returns to its starting height.
 			DoubleAnimation expand = new DoubleAnimation(this.border.Height + 138, new Duration(TimeSpan.FromSeconds(.25)));
-			this.details.BeginAnimation(UIElement.OpacityProperty, oaExpand);
+			this.details.BeginAnimation(UIElement.OpacityProperty, opacityExpand);
 			this.border.BeginAnimation(FrameworkElement.HeightProperty, expand);
 		}
 
@@ -369,9 +369,9 @@ namespace Light_Calendar
 		/// </summary>
 		private void Expander_Collapsed(object sender, RoutedEventArgs e)
 		{
-			DoubleAnimation oaCollapse = new DoubleAnimation(0, new Duration(TimeSpan.FromSeconds(.25)));
+			DoubleAnimation opacityCollapse = new DoubleAnimation(0, new Duration(TimeSpan.FromSeconds(.25)));
 			DoubleAnimation collapse = new DoubleAnimation(this.border.Height - 138, new Duration(TimeSpan.FromSeconds(.25)));
-			this.details.BeginAnimation(UIElement.OpacityProperty, oaCollapse);
+			this.details.BeginAnimation(UIElement.OpacityProperty, opacityCollapse);
 			this.border.BeginAnimation(FrameworkElement.HeightProperty, collapse);
 		}
 	}
